@@ -708,6 +708,10 @@ namespace MiviLin
                             }
                             break;
                         case 1:
+                            MTile = new int[37]; for (int z = 0; z <= 35; z++)
+                            {
+                                MTile[z] = 40;
+                            }
                             switch (Menu[1].curMenuItem)
                             {
                                 case 0:
