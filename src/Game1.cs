@@ -1542,7 +1542,7 @@ namespace MiviLin
                 // This runs only in play. A stopped player starts a new random track, and a paused
                 // one (from the pause menu) resumes. musicstate is refreshed so the check does not
                 // repeat this frame.
-                if (musicloop)
+                if (musicloop && screen == 2)
                 {
 
                     if (musicstate == MediaState.Stopped)
@@ -1680,10 +1680,11 @@ namespace MiviLin
 
 
             }
-            // musicstate and PGPS are refreshed at the end of every frame. Fresh-press checks
-            // compare against the pad state from the previous frame.
+            // musicstate, PGPS and PKB are refreshed at the end of every frame. Fresh-press checks
+            // compare against the pad and keyboard state from the previous frame.
             musicstate = MediaPlayer.State;
             PGPS = GamePad.GetState(cp);
+            PKB = BKB;
             base.Update(gameTime);
         }
         /// <summary>
