@@ -255,9 +255,10 @@ public class JobTests
             p.Choose(0);
             p.Until(() => MediaPlayer.State == MediaState.Playing, 1);
             p.Until(() => !p.Get<bool>("timeron3"), 6);
-            // The tracks are a few seconds long: when one ends another starts.
-            p.Until(() => MediaPlayer.State == MediaState.Stopped, 10);
-            p.Until(() => MediaPlayer.State == MediaState.Playing, 7);
+            // The tracks are a few seconds long: when one ends another starts from its beginning.
+            double last = 0;
+            p.Until(() => { double now = MediaPlayer.PlayPosition.TotalSeconds; bool again = now < last - 1; last = now; return again; }, 12);
+            Assert.Equal(MediaState.Playing, MediaPlayer.State);
             p.Press(Keys.F1);
             Assert.Equal(MediaState.Paused, MediaPlayer.State);
             p.Choose(0);
