@@ -5,6 +5,7 @@ using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
 using MiviLin;
 using Xunit;
 
@@ -98,9 +99,12 @@ sealed class Play : IDisposable
         update.Invoke(Game, new object[] { new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(250)) });
     }
 
+    // The music player is one for the whole process, as the program is: a game that ends
+    // leaves it stopped for the next, as the program's exit would.
     public void Dispose()
     {
         Hold();
+        MediaPlayer.Stop();
         Game.Dispose();
     }
 }
