@@ -1933,6 +1933,27 @@ namespace MiviLin
                     Currenthole = picknum.Pick(36);
                     break;
             }
+            // Sliding only ever swaps the hole with a neighbour, so a board can be solved only when
+            // the shuffle's inversions and the hole's grid distance to the slot of its hidden tile
+            // add up to an even number. Otherwise two shown tiles are swapped to make it so.
+            int n = (lvl == 0) ? 3 : ((lvl == 1) ? 4 : 6);
+            int parity = System.Math.Abs(Currenthole % n - MTile[Currenthole] % n) + System.Math.Abs(Currenthole / n - MTile[Currenthole] / n);
+            for (int a = 0; a < n * n; a++)
+            {
+                for (int b = a + 1; b < n * n; b++)
+                {
+                    if (MTile[a] > MTile[b])
+                        parity++;
+                }
+            }
+            if (parity % 2 == 1)
+            {
+                int s = (Currenthole < 2) ? n * n - 2 : 0;
+                MTile[s] = whereare[s + 1];
+                MTile[s + 1] = whereare[s];
+                whereare[s] = MTile[s];
+                whereare[s + 1] = MTile[s + 1];
+            }
             // oldhole records the hole position at the start of the board.
             oldhole = Currenthole;
         }

@@ -16,7 +16,20 @@ public class RuleTests
     {
         int n = Rows[level] * Rows[level];
         Assert.Equal(Enumerable.Range(0, n), p.Get<int[]>("MTile").Take(n).OrderBy(t => t));
-        Assert.InRange(p.Get<int>("Currenthole"), 0, n - 1);
+        int hole = p.Get<int>("Currenthole");
+        Assert.InRange(hole, 0, n - 1);
+        // Solvable: each slide swaps the hole with a neighbour, so the tiles' swaps from order
+        // (slots less cycles) and the hole's steps to the slot of its hidden tile are both odd or both even.
+        int[] tiles = p.Get<int[]>("MTile");
+        int r = Rows[level], swaps = n, steps = System.Math.Abs(hole % r - tiles[hole] % r) + System.Math.Abs(hole / r - tiles[hole] / r);
+        bool[] seen = new bool[n];
+        for (int a = 0; a < n; a++)
+        {
+            if (seen[a]) continue;
+            swaps--;
+            for (int b = a; !seen[b]; b = tiles[b]) seen[b] = true;
+        }
+        Assert.True((swaps + steps) % 2 == 0, "an unsolvable board");
     }
 
     [Fact]
@@ -45,11 +58,12 @@ public class RuleTests
     }
 
     [Fact]
-    public void Setboard_deals_a_permutation_and_a_hole_at_every_level()
+    public void Setboard_deals_a_solvable_permutation_and_a_hole_at_every_level()
     {
         using (Play p = new Play())
         {
             for (int level = 0; level <= 2; level++)
+            for (int deal = 0; deal < 20; deal++)
             {
                 p.Set("MTile", Enumerable.Repeat(40, 37).ToArray());
                 p.Game.Setboard(level);
