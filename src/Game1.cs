@@ -1949,8 +1949,9 @@ namespace MiviLin
             if (parity % 2 == 1)
             {
                 int s = (Currenthole < 2) ? n * n - 2 : 0;
-                MTile[s] = whereare[s + 1];
-                MTile[s + 1] = whereare[s];
+                int t = MTile[s];
+                MTile[s] = MTile[s + 1];
+                MTile[s + 1] = t;
                 whereare[s] = MTile[s];
                 whereare[s + 1] = MTile[s + 1];
             }
