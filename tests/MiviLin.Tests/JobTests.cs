@@ -66,8 +66,7 @@ public class JobTests
             Assert.True(p.Get<bool>("Spicshow"));
             p.Until(() => !p.Get<bool>("timeron3"), 5);
             Assert.False(p.Get<bool>("Spicshow"));
-            Assert.Equal(Enumerable.Range(0, 9), p.Get<int[]>("MTile").Take(9).OrderBy(t => t));
-            Assert.InRange(p.Get<int>("Currenthole"), 0, 8);
+            RuleTests.AssertBoard(p, 0);
             p.Until(() => new Color(p.Get<int>("R"), p.Get<int>("G"), p.Get<int>("B")) != new Color(100, 150, 235), 5);
         }
     }

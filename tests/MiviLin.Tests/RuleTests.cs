@@ -12,7 +12,8 @@ public class RuleTests
 {
     static readonly int[] Rows = { 3, 4, 6 };
 
-    static void AssertBoard(Play p, int level)
+    // A dealt board: a permutation of the level's slots, a hole among them, and solvable.
+    internal static void AssertBoard(Play p, int level)
     {
         int n = Rows[level] * Rows[level];
         Assert.Equal(Enumerable.Range(0, n), p.Get<int[]>("MTile").Take(n).OrderBy(t => t));
