@@ -48,7 +48,7 @@ namespace MiviLin
         bool[] MTU;
         int Currenthole =0;
         int oldhole =0;
-        int[,] args;
+        int[,] gridPos;
         int[] whereare;
         Rectangle Spic;
         int menuscreen = 0;
@@ -233,15 +233,15 @@ namespace MiviLin
                 MTU[z] = true;
             }
             int cell =0;
-            // args holds 6x6 positions in the same column-major order as the tiles: x = 200 + 100
-            // * column, y = 100 + 100 * row.
-            args = new int[2, 36];
+            // gridPos holds 6x6 positions in the same column-major order as the tiles: x = 200 +
+            // 100 * column, y = 100 + 100 * row.
+            gridPos = new int[2, 36];
             for (int j = 0; j <= 5; j++)
             {
                 for (int k = 0; k <= 5; k++)
                 {
-                    args[0, cell] = 200 + (j * 100);
-                    args[1, cell] = 100 + (k * 100);
+                    gridPos[0, cell] = 200 + (j * 100);
+                    gridPos[1, cell] = 100 + (k * 100);
                     cell++;
                 }
             }
