@@ -1757,25 +1757,25 @@ namespace MiviLin
                     // Otherwise a stale value could make every draw look taken.
                     for (int a = 0; a <= 8; a++)
                     {
-                        bool unique = false;
+                        bool taken = false;
 
                         do
                         {
-                            unique = false;
+                            taken = false;
                             int picknumber = picknum.Pick(9);
                             for (int b = 0; b <= a; b++)
                             {
                                 if (MTile[b] == picknumber)
-                                    unique = true;
+                                    taken = true;
                             }
-                            if (unique == false)
+                            if (taken == false)
                             {
                                 MTile[a] = picknumber;
                                 // whereare receives a copy of the starting permutation. Moves only
                                 // change MTile.
                                 whereare[a] = picknumber;
                             }
-                        } while (unique == true);
+                        } while (taken == true);
                     }
                     // The hole is placed at a random slot. The tile shuffled into that slot is
                     // hidden, so each level shows one fewer tile than the grid holds.
@@ -1817,23 +1817,23 @@ namespace MiviLin
                     MainTile[15] = new Rectangle(graphics.GraphicsDevice.Viewport.Width / 2 + 150, 650, 150, 150);
                     for (int a = 0; a <= 15; a++)
                     {
-                        bool unique = false;
+                        bool taken = false;
 
                         do
                         {
-                            unique = false;
+                            taken = false;
                             int picknumber = picknum.Pick(16);
                             for (int b = 0; b <= a; b++)
                             {
                                 if (MTile[b] == picknumber)
-                                    unique = true;
+                                    taken = true;
                             }
-                            if (unique == false)
+                            if (taken == false)
                             {
                                 MTile[a] = picknumber;
                                 whereare[a] = picknumber;
                             }
-                        } while (unique == true);
+                        } while (taken == true);
                     }
                     Currenthole = picknum.Pick(16);
                     break;
@@ -1912,23 +1912,23 @@ namespace MiviLin
                     MainTile[35] = new Rectangle(graphics.GraphicsDevice.Viewport.Width / 2 + 200, 700, 100, 100);
                     for (int a = 0; a <= 35; a++)
                     {
-                        bool unique = false;
+                        bool taken = false;
 
                         do
                         {
-                            unique = false;
+                            taken = false;
                             int picknumber = picknum.Pick(36);
                             for (int b = 0; b <= a; b++)
                             {
                                 if (MTile[b] == picknumber)
-                                    unique = true;
+                                    taken = true;
                             }
-                            if (unique == false)
+                            if (taken == false)
                             {
                                 MTile[a] = picknumber;
                                 whereare[a] = picknumber;
                             }
-                        } while (unique == true);
+                        } while (taken == true);
                     }
                     Currenthole = picknum.Pick(36);
                     break;
