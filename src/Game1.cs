@@ -1967,7 +1967,7 @@ namespace MiviLin
         public void GOver()
         {
             int c =0;
-            bool sim = true;
+            bool solved = true;
             switch (level)
             {
                 case 0:
@@ -1992,10 +1992,10 @@ namespace MiviLin
                 }
                 else
                 {
-                    sim = false;
+                    solved = false;
                 }
             }
-            if (sim) screen = 3;
+            if (solved) screen = 3;
         }
         /// <summary>
         /// This is the purchase flow. If no one is signed in on cp, it opens sign-in. If the
