@@ -1688,7 +1688,7 @@ namespace MiviLin
             base.Update(gameTime);
         }
         /// <summary>
-        /// Starts a new puzzle at grid size lvl (0 = 3x3, 1 = 4x4, 2 = 5x5 is not used; 2 = 6x6).
+        /// Starts a new puzzle at grid size lvl (0 = 3x3, 1 = 4x4, 2 = 6x6).
         /// It picks the picture, lays out source and screen rectangles, shuffles the tiles and
         /// places the hole. It also starts the timeron3 countdown, during which the full picture is
         /// shown and moves are ignored.
